@@ -143,7 +143,6 @@ namespace FinalProj_iter1.components
         public void letsStop()
         {
             this.stop = true;
-            this.recieveSocket.Shutdown(SocketShutdown.Both);
             this.recieveSocket.Close();
         }
         public void shotdown()
