@@ -61,8 +61,9 @@ namespace Decryptor
                 this.reciever.letsStop();
             try
             {
-                IPAddress ip = IPAddress.Parse(this.ipBox.Text.Trim());
-                Reciever newReciever = new Reciever(ip.ToString(), int.Parse(this.portBox.Text.Trim()));
+                //the reciever takes no bad ip or port, so they are told here.
+                IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(this.ipBox.Text.Trim()), int.Parse(this.portBox.Text.Trim()));
+                Reciever newReciever = new Reciever(endPoint.Address.ToString(), endPoint.Port);
                 newReciever.letsStart();
                 this.reciever = newReciever;
             }
