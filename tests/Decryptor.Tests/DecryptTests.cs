@@ -21,12 +21,13 @@ namespace Decryptor.Tests
             {
                 host.form.decrypt.initDec();
                 host.form.decrypt.changeMode(1);
+                int[] prevKey = null;
                 for (int k = 0; k < 3; k++)
                 {
                     plain[k] = new Problem(k + 1, "", q, rows, cols, 100 + k, 1);
-                    int[] key = Chain.solved(plain[k]).getMinSol();
-                    host.form.putProblem(k == 0 ? plain[k] : Chain.encrypt(plain[k], Chain.solved(plain[k - 1]).getMinSol()));
-                    keys[k] = Chain.keyString(key);
+                    host.form.putProblem(prevKey == null ? plain[k] : Chain.encrypt(plain[k], prevKey));
+                    prevKey = Chain.solved(plain[k]).getMinSol();
+                    keys[k] = Chain.keyString(prevKey);
                 }
                 TreeView tree = host.waitForSolved(3);
 
