@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
@@ -25,6 +27,7 @@ namespace Decryptor.Tests
                 IPEndPoint to = new IPEndPoint(IPAddress.Loopback, 5101);
                 send(sendSocket, to, new Problem(1, "", 7, 8, 3, 20, 1));
                 send(sendSocket, to, new Problem(-1, "connecting version: 1"));
+                send(sendSocket, to, new NotAProblem());
                 send(sendSocket, to, taken);
                 send(sendSocket, to, new Problem(-1, "disconnecting"));
                 send(sendSocket, to, new Problem(3, "", 7, 8, 3, 22, 1));
@@ -34,6 +37,7 @@ namespace Decryptor.Tests
                 TreeView tree = host.waitForSolved(2);
                 Assert.Equal("problem 2", host.onUi(() => tree.Nodes[0].Text));
                 Assert.Equal("problem 4", host.onUi(() => tree.Nodes[1].Text));
+                Assert.False(NotAProblem.made);
             }
         }
 
@@ -51,11 +55,29 @@ namespace Decryptor.Tests
             reciever.letsStop();
         }
 
-        private static void send(Socket sendSocket, IPEndPoint to, Problem toSend)
+        private static void send(Socket sendSocket, IPEndPoint to, object toSend)
         {
             MemoryStream stream = new MemoryStream();
             new BinaryFormatter().Serialize(stream, toSend);
             sendSocket.SendTo(stream.ToArray(), to);
+        }
+    }
+
+    // any other type that comes to the port
+    [Serializable]
+    public class NotAProblem : ISerializable
+    {
+        public static bool made;
+
+        public NotAProblem()
+        {
+        }
+        protected NotAProblem(SerializationInfo info, StreamingContext ctxt)
+        {
+            made = true;
+        }
+        public void GetObjectData(SerializationInfo info, StreamingContext ctxt)
+        {
         }
     }
 }

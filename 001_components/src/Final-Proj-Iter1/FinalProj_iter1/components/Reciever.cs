@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using Common;
 using Decryptor;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace FinalProj_iter1.components
@@ -63,6 +64,8 @@ namespace FinalProj_iter1.components
                 //new memory stream with the buffer
                 MemoryStream mStream = new MemoryStream(prob);
                 BinaryFormatter bdf = new BinaryFormatter();
+                //only a problem may be built from the packet
+                bdf.Binder = new ProblemBinder();
                 //now insert the object as prob
                 newProblem = (Problem)bdf.Deserialize(mStream);
                 //if systemMessage
@@ -171,5 +174,14 @@ namespace FinalProj_iter1.components
         }
 
 
+        private class ProblemBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(Problem).FullName)
+                    return typeof(Problem);
+                throw new SerializationException("Reciever: not a problem - " + typeName);
+            }
+        }
     }
 }
