@@ -304,16 +304,21 @@ namespace Common
         public string getTime2Solve()
         {
             string s = "";
-            int e = (int)(solving_timer / 10000);
-            int mili = e / 1000;
-            int sec = mili / 60;
+            int mili = (int)(solving_timer / TimeSpan.TicksPerMillisecond);
+            int sec = mili / 1000;
             int min = sec / 60;
-            int hour = min / 24;
-            if (hour != 0)
+            int hour = min / 60;
+            int day = hour / 24;
+            if (day != 0)
             {
-                s += hour + " Days ";
+                s += day + " Days ";
             }
-            min = min % 24;
+            hour = hour % 24;
+            if (hour < 10)
+                s += 0;
+            s += hour + ":";
+
+            min = min % 60;
             if (min < 10)
                 s += 0;
             s += min + ":";
@@ -321,12 +326,7 @@ namespace Common
             sec = sec % 60;
             if (sec < 10)
                 s += 0;
-            s += sec + ":";
-
-            mili = mili % 60;
-            if (mili < 10)
-                s += 0;
-            s += mili + ".";
+            s += sec + ".";
 
             return s;
         }
@@ -416,12 +416,10 @@ namespace Common
                     pMat[j] = number % 2;
                 }
 
-                string s = "";
                 int[] tmpMat = new int[n];
                 // multiplying pMat by the matrix and putting result in tmpMat
                 for (int j = 0; j < m; j++)
                 {
-                    s += pMat[j];
                     if (pMat[j] == 1)
                     {
                         for (int k = 0; k < n; k++)
