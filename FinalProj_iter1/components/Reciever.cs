@@ -100,9 +100,8 @@ namespace FinalProj_iter1.components
             {
                 if (!connect)
                 {
-                    int num = -1;
-                    num = Convert.ToInt32(p.viewMsg().Substring("connecting version: ".Length).Trim());
-                    Form1.toDisplay.Text = "got connect request, which was accepted under version - " + num;
+                    int version = Convert.ToInt32(p.viewMsg().Substring("connecting version: ".Length).Trim());
+                    Form1.toDisplay.Text = "got connect request, which was accepted under version - " + version;
                     connect = true;
                 }
             }
