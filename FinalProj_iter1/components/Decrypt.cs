@@ -77,11 +77,11 @@ namespace Decryptor
         {
             int[][] mat = toHandle.getMatrix();
             int[][] decryptedMat;
-            Level k = DB.getCurrentLevel();
+            Level lastLevel = DB.getCurrentLevel();
             Level toAdd = DB.createNextLevel(toHandle.getMatrix(), toHandle.getSerial(), toHandle.getQ());
-            Node lastKey = (Node)k.getLevelNodes()[0];
+            Node lastKey = (Node)lastLevel.getLevelNodes()[0];
             int[] prev;
-            if (k.getLevelNum() != 0)
+            if (lastLevel.getLevelNum() != 0)
             {
                 prev = lastKey.getNodeSolution();
                 decryptedMat = decryptMatrix(mat, prev);
@@ -108,13 +108,13 @@ namespace Decryptor
         {
             int[][] mat = toHandle.getMatrix();
             int[][] decryptedMat;
-            Level k = DB.getCurrentLevel();
+            Level lastLevel = DB.getCurrentLevel();
             Level toAdd = DB.createNextLevel(toHandle.getMatrix(), toHandle.getSerial(), toHandle.getQ());
 
-            foreach (Node lastKey in k.getLevelNodes())
+            foreach (Node lastKey in lastLevel.getLevelNodes())
             {
                 int[] prev;
-                if (k.getLevelNum() != 0)
+                if (lastLevel.getLevelNum() != 0)
                 {
 
                     #region DecryptMatrix
