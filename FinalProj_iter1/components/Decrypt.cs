@@ -285,7 +285,7 @@ namespace Decryptor
         {
             Level toGetMatrix = DB.getLevel(nodeId);
             ArrayList toGetFrom = toGetMatrix.getLevelNodes();
-            return matrix2string2(((Node)toGetFrom[0]).getNodeProblemMatrix());
+            return matrix2string(((Node)toGetFrom[0]).getNodeProblemMatrix());
         }
         //this function return the solutions amount which was made during node -Nodeid- decryption...
         internal string getSolutionAmount(int nodeId)
@@ -350,7 +350,7 @@ namespace Decryptor
                         string checkFatherKey = getKeyString(checkFather.getNodeSolution()).Trim();
                         if ((checkFatherKey.Equals(key)))
                         {
-                            return matrix2string2(toCheck.getNodeProblemMatrix());
+                            return matrix2string(toCheck.getNodeProblemMatrix());
                         }
                     }
                 }
@@ -454,7 +454,7 @@ namespace Decryptor
         }
 
 
-        private string matrix2string2(int[][] matrix)
+        private string matrix2string(int[][] matrix)
         {
             string toRet = "";
             for (int i = 0; i < matrix.Length; i++)
